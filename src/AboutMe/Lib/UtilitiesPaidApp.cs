@@ -1,0 +1,50 @@
+using System;
+using System.Threading;
+using System.Windows;
+using System.Windows.Interop;
+using System.Windows.Threading;
+using Autodesk.Revit.UI;
+
+namespace AboutMe.Lib
+{
+    public class UtilitiesPaidApp
+    {
+        private static string _stt = "App Running";
+        private static UIDocument UiDoc;
+        private static Thread thread;
+        public static void StopProgress(UIDocument uidoc)
+        {
+            var dp = Dispatcher.FromThread(thread);
+            dp?.InvokeShutdown();
+        }
+        public static void RunProgress(UIDocument uidoc, string stt = "App Running")
+        {
+            UiDoc = uidoc;
+            _stt = stt;
+            RunProgressThread();
+        }
+        private static void ShowProgressBarForm()
+        {
+            var wd = new QuateVik._2Layout.ProgressBarWd()
+            {
+                TextRunning = { Text = _stt }
+            };
+
+            IntPtr windowHandle;
+            windowHandle = UiDoc.Application.MainWindowHandle;
+            WindowInteropHelper helper = new WindowInteropHelper(wd)
+            {
+                Owner = windowHandle
+            };
+            wd.Show();
+            Dispatcher.Run();
+        }
+        private static void RunProgressThread()
+        {
+            thread = new Thread(ShowProgressBarForm);
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+        }
+    }
+}
