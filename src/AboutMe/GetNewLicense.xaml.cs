@@ -193,11 +193,13 @@ namespace AboutMe
             return userId + appId.Substring(appId.Length / 2);
         }
 
-        private static bool AddRow(List<object> oblist)
+        // Appends a row to KeyList, or to the sheet named.
+        internal static bool AddRow(List<object> oblist, string sheetName = null)
         {
             try
             {
-                string range = $"{sheet}!A:G";
+                Init();
+                string range = $"{sheetName ?? sheet}!A:G";
                 var valueRange = new ValueRange
                 {
                     Values = new List<IList<object>>() { oblist }

@@ -177,7 +177,7 @@ namespace QuateVik
             });
         }
 
-        private static IList<IList<object>> GetRows(string sheet)
+        internal static IList<IList<object>> GetRows(string sheet)
         {
             // Builds a new credential and service on every call, which reads the key file from
             // ContentsFolder each time.
@@ -359,7 +359,7 @@ namespace QuateVik
         private void ShowDonateSettings()
         {
             if(!CheckDonateInfo()) return;
-            Window donateWindow = new DonateKeyWd(App.Username, App.LoginUserId, _vm.AppId)
+            Window donateWindow = new DonateKeyWd(App.Username, _userId, _vm.AppId)
             {
                 Owner = MainWindow
             };
@@ -403,7 +403,14 @@ namespace QuateVik
 
         }
 
-        private static string GetUserId()
+        // The status for a license read by ReadJson(jsonFile).
+        internal static string LicensedText()
+        {
+            return "This product is licensed!\n" +
+                   string.Format("Expiration date: {0} ({1} days left)", _endDate, _remainingDays);
+        }
+
+        internal static string GetUserId()
         {
             if(!string.IsNullOrEmpty(App.LoginUserId)) return App.LoginUserId;
             // Gives the same fallback as CheckDonateInfo, so both spreadsheet checks look up the
@@ -525,8 +532,8 @@ namespace QuateVik
                     ReadJson(LicenseFolders.AppLicenseFile(_vm.AppId));
                     if (CheckUsedUser(userId))
                     {
-                        _vm.LicenseStt = "This product is licensed!\n" +
-                                         string.Format("Expiration date: {0} ({1} days left)", _endDate, _remainingDays);                   }
+                        _vm.LicenseStt = LicensedText();
+                    }
                     else
                     {
                         _vm.LicenseStt = "License Status: Expired!";

@@ -26,6 +26,8 @@ namespace QuateVik._2Layout
             double screenWidth = SystemParameters.PrimaryScreenWidth;
             // Stretches the bar to the full primary screen width, whatever the window size.
             ProgressWindow.Width = screenWidth;
+            // Starts the waiting dots defined beside them in the window's XAML.
+            ((Storyboard) Dot1.FindResource("waitingAnimation")).Begin(this);
         }
 
         private void worker_ProgressChanged(object sender, ProgressChangedEventArgs e)
