@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using AboutMe.Lib;
@@ -115,13 +116,13 @@ namespace AboutMe
             Process.Start("https://www.buymeacoffee.com/dalnotecX");
         }
 
-        private void CopyText_Btn(object sender, RoutedEventArgs e)
+        private async void CopyText_Btn(object sender, RoutedEventArgs e)
         {
             Clipboard.SetText(LicenseValue.Text);
             var guide = new GuideWD() { GuideText = { Text = "Copied!" } };
             guide.Show();
             guide.Top = 100;
-            Thread.Sleep(1000);
+            await Task.Delay(1000);
             guide.Close();
         }
 

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -287,15 +288,15 @@ namespace QuateVik
         #endregion
 
         #region Donation
-        private void CopyEmail_Btn(object sender, RoutedEventArgs e)
+        private async void CopyEmail_Btn(object sender, RoutedEventArgs e)
         {
             Clipboard.SetText("contact@support.example");
             var gw = new GuideWD();
             gw.GuideText.Text = "Copied!";
             gw.Show();
             gw.Top = 100;
-            // This blocks the UI thread for one second while the "Copied!" notice is shown.
-            Thread.Sleep(1000);
+            // The "Copied!" notice stays for one second without blocking the UI thread.
+            await Task.Delay(1000);
             gw.Close();
         }
 

@@ -14,7 +14,12 @@ namespace AboutMe.Lib
         private static Thread thread;
         public static void StopProgress(UIDocument uidoc)
         {
-            var dp = Dispatcher.FromThread(thread);
+            Dispatcher dp;
+            // The progress thread may not have created its dispatcher yet; wait while it runs.
+            while ((dp = Dispatcher.FromThread(thread)) == null && thread != null && thread.IsAlive)
+            {
+                Thread.Sleep(10);
+            }
             dp?.InvokeShutdown();
         }
         public static void RunProgress(UIDocument uidoc, string stt = "App Running")

@@ -37,7 +37,7 @@ namespace QuateVik.Lib
             saveFileDialog1.OverwritePrompt = true;
             saveFileDialog1.CheckPathExists = true;
             saveFileDialog1.DefaultExt = "rfa";
-            saveFileDialog1.Filter = @"Text files (*.txt)|*.txt|All files (*.*)|*.*";
+            saveFileDialog1.Filter = @"Family files (*.rfa)|*.rfa|All files (*.*)|*.*";
             saveFileDialog1.FilterIndex = 1;
             saveFileDialog1.RestoreDirectory = true;
             saveFileDialog1.FileName = fileName;
