@@ -17,7 +17,7 @@ namespace AboutMe
     /// </summary>
     public partial class DonateKeyWd : MetroWindow
     {
-        private static readonly MNConstraint sollevoConstraint = new MNConstraint(null);
+        private static readonly MNConstraint mlaConstraint = new MNConstraint(null);
         private readonly string _userName;
         private readonly string _userId;
         private readonly string _appId;
@@ -26,7 +26,7 @@ namespace AboutMe
         {
             InitializeComponent();
             MaterialDesignThemes.Wpf.ShadowAssist.SetShadowDepth(this, MaterialDesignThemes.Wpf.ShadowDepth.Depth0);
-            Icon = sollevoConstraint.IconWindow;
+            Icon = mlaConstraint.IconWindow;
             _userName = userName;
             _userId = userId;
             _appId = appId;

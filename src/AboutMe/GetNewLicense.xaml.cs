@@ -22,7 +22,7 @@ namespace AboutMe
 {
     public partial class GetNewLicense: MetroWindow
     {
-        private static readonly MNConstraint sollevoConstraint = new MNConstraint(null);
+        private static readonly MNConstraint mlaConstraint = new MNConstraint(null);
         private readonly string jsonfile = "generateLic.json";
         private readonly List<List<long>> _paidAnnuallyList = new List<List<long>>()
         {
@@ -47,7 +47,7 @@ namespace AboutMe
             InitializeComponent();
             DataContext = this;
             MaterialDesignThemes.Wpf.ShadowAssist.SetShadowDepth(this, MaterialDesignThemes.Wpf.ShadowDepth.Depth0);
-            Icon = sollevoConstraint.IconWindow;
+            Icon = mlaConstraint.IconWindow;
             _vm = vm;
             _appId = vm.AppId;
             _userId = app.LoginUserId;
@@ -62,9 +62,9 @@ namespace AboutMe
                     _userId = RandomString(8);
                 }
             }
-            CopyIcon.Source = new BitmapImage(new Uri(Path.Combine(sollevoConstraint.ImageFolder, "copy.png")));
+            CopyIcon.Source = new BitmapImage(new Uri(Path.Combine(mlaConstraint.ImageFolder, "copy.png")));
             _userName = app.Username;
-            PaymentIcon.Source = new BitmapImage(new Uri(Path.Combine(sollevoConstraint.ImageFolder, "receive-cash.png")));
+            PaymentIcon.Source = new BitmapImage(new Uri(Path.Combine(mlaConstraint.ImageFolder, "receive-cash.png")));
             if (!ReadJson(vm.AppId))
             {
                 var key = GenerateKey(_userId, vm.AppId);
@@ -136,7 +136,7 @@ namespace AboutMe
         private static void Init()
         {
             GoogleCredential credential;
-            using (var stream = new FileStream(Path.Combine(sollevoConstraint.ContentsFolder, "submit-comment-d350b5aba8ef.json"), FileMode.Open, FileAccess.Read))
+            using (var stream = new FileStream(Path.Combine(mlaConstraint.ContentsFolder, "submit-comment-d350b5aba8ef.json"), FileMode.Open, FileAccess.Read))
             {
                 credential = GoogleCredential.FromStream(stream).CreateScoped(Scopes);
             }

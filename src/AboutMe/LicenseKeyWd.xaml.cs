@@ -20,7 +20,7 @@ namespace AboutMe
     /// </summary>
     public partial class LicenseKeyWd : MetroWindow
     {
-        private static readonly MNConstraint sollevoConstraint = new MNConstraint(null);
+        private static readonly MNConstraint mlaConstraint = new MNConstraint(null);
         private readonly AboutVm _vm;
         private readonly string _userName;
 
@@ -29,7 +29,7 @@ namespace AboutMe
             InitializeComponent();
             DataContext = vm;
             MaterialDesignThemes.Wpf.ShadowAssist.SetShadowDepth(this, MaterialDesignThemes.Wpf.ShadowDepth.Depth0);
-            Icon = sollevoConstraint.IconWindow;
+            Icon = mlaConstraint.IconWindow;
             _vm = vm;
             _userName = uiApp.Application.Username;
             // Starts on the app picked in the main window, which copies this index back on close.
