@@ -148,7 +148,7 @@ namespace AboutMe
             });
         }
 
-        public class EvvaliaMayMan
+        public class LicenseValueClass
         {
             public string LicenseValue;
         }
@@ -218,11 +218,11 @@ namespace AboutMe
 
         public void WriteJson(string appId, string licValue)
         {
-            var man = new EvvaliaMayMan()
+            var licenseValueClass = new LicenseValueClass()
             {
                 LicenseValue = licValue
             };
-            var content = JsonConvert.SerializeObject(man, Formatting.Indented);
+            var content = JsonConvert.SerializeObject(licenseValueClass, Formatting.Indented);
             File.WriteAllText(Path.Combine(RootFolder.AboutDirectoryInfo.FullName, appId, jsonfile), content);
         }
 
@@ -258,11 +258,9 @@ namespace AboutMe
                 if (File.Exists(filePath))
                 {
                     var content = File.ReadAllText(filePath);
-                    var man = new EvvaliaMayMan();
+                    var licenseValueClass = JsonConvert.DeserializeObject<LicenseValueClass>(content);
 
-                    man = JsonConvert.DeserializeObject<EvvaliaMayMan>(content);
-
-                    this.LicenseValue.Text = man.LicenseValue;
+                    this.LicenseValue.Text = licenseValueClass.LicenseValue;
                     return true;
                 }
             }

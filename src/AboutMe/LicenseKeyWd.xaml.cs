@@ -90,8 +90,8 @@ namespace AboutMe
             }
 
             var licenseFile = LicenseFolders.AppLicenseFile(appId);
-            var lucky = new AboutWPFWindow.EvvaliaLucky {AppId = appId, ActiveKey = key, Expiration = expiration};
-            File.WriteAllText(licenseFile, JsonConvert.SerializeObject(lucky, Formatting.Indented));
+            var licenseClass = new AboutWPFWindow.LicenseClass {AppId = appId, ActiveKey = key, Expiration = expiration};
+            File.WriteAllText(licenseFile, JsonConvert.SerializeObject(licenseClass, Formatting.Indented));
             AboutWPFWindow.ReadJson(licenseFile);
             return AboutWPFWindow.LicensedText();
         }

@@ -260,7 +260,7 @@ namespace QuateVik
         }
 
         #region Read Json near Revit
-        public class EvvaliaMayMan
+        public class AppIdClass
         {
             public string AppId;
         }
@@ -271,19 +271,17 @@ namespace QuateVik
             // there, so only the file read below can fail.
             directory = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "QuateVikRevit", "About"));
             var text = File.ReadAllText(Path.Combine(directory.FullName, jsonFileGeneral));
-            var evvalia = new EvvaliaMayMan();
-            evvalia = JsonConvert.DeserializeObject<EvvaliaMayMan>(text);
+            var appIdClass = JsonConvert.DeserializeObject<AppIdClass>(text);
             // This writes into the static _vm, so the constructor must assign _vm before calling
             // this method.
-            _vm.AppId = evvalia.AppId;
+            _vm.AppId = appIdClass.AppId;
         }
         public void ReadDonateInfo()
         {
             directory = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "QuateVikRevit", "About", _vm.AppId));
             var text = File.ReadAllText(Path.Combine(directory.FullName, "donateQuatevik.json"));
-            var evvalia = new DonateClass();
-            evvalia = JsonConvert.DeserializeObject<DonateClass>(text);
-            _status = evvalia.Status;
+            var donateClass = JsonConvert.DeserializeObject<DonateClass>(text);
+            _status = donateClass.Status;
         }
         #endregion
 
@@ -380,7 +378,7 @@ namespace QuateVik
 
         #region Get Active Key
         
-        public class EvvaliaLucky
+        public class LicenseClass
         {
             public bool IsValid { get; set; }
             public bool EnableVNKey;
@@ -393,9 +391,8 @@ namespace QuateVik
         public static void ReadJson(string jsonFile)
         {
             var text = File.ReadAllText(jsonFile);
-            var evvalia = new EvvaliaLucky();
-            evvalia = JsonConvert.DeserializeObject<EvvaliaLucky>(text);
-            _endDate = evvalia.Expiration.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
+            var licenseClass = JsonConvert.DeserializeObject<LicenseClass>(text);
+            _endDate = licenseClass.Expiration.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
             // _endDate is built from Expiration and parsed back with the same invariant format, so
             // the difference keeps only the date part of Expiration. TimeSpan.Days truncates
             // toward zero: expiry at midnight of the 10th, checked on the 8th at 15:00, gives 1
@@ -477,7 +474,7 @@ namespace QuateVik
                     try
                     {
                         var deserialize = new JsonDeserializer();
-                        var result = deserialize.Deserialize<EvvaliaLucky>(queryResult);
+                        var result = deserialize.Deserialize<LicenseClass>(queryResult);
                         isValid = result.IsValid;
                     }
                     catch
