@@ -24,7 +24,7 @@ namespace AboutMe
     {
         private static readonly MNConstraint mlaConstraint = new MNConstraint(null);
         private readonly string jsonfile = "generateLic.json";
-        private readonly List<List<long>> _paidAnnuallyList = new List<List<long>>()
+        private readonly List<List<long>> _priceList = new List<List<long>>()
         {
             new List<long>() {849509114565997396, 2, 15, 69}
         };
@@ -176,15 +176,15 @@ namespace AboutMe
                 };
             }
             WriteJson(appID, LicenseValue.Text);
-            var i = AddRow(oblist);
-            if (i)
+            var added = AddRow(oblist);
+            if (added)
             {
-                WinForms.MessageBox.Show($"GET KEY RESULT: {i.ToString().ToUpper()}\n" + $"Please complete the payment within 7 days.", string.Empty,
+                WinForms.MessageBox.Show($"GET KEY RESULT: {added.ToString().ToUpper()}\n" + $"Please complete the payment within 7 days.", string.Empty,
                     WinForms.MessageBoxButtons.OK, WinForms.MessageBoxIcon.Asterisk);
             }
             else
             {
-                WinForms.MessageBox.Show($"GET KEY RESULT: {i.ToString().ToUpper()}\n" + $"Please check again and email me if you cannot solve the problem."
+                WinForms.MessageBox.Show($"GET KEY RESULT: {added.ToString().ToUpper()}\n" + $"Please check again and email me if you cannot solve the problem."
                     , string.Empty, WinForms.MessageBoxButtons.OK, WinForms.MessageBoxIcon.Asterisk);
             }
         }
@@ -295,7 +295,7 @@ namespace AboutMe
             }
 
             GetDiscount();
-            foreach (List<long> list in _paidAnnuallyList)
+            foreach (List<long> list in _priceList)
             {
                 if (list[0].Equals(long.Parse(_appId)))
                 {

@@ -602,32 +602,32 @@ namespace QuateVik
         {
             // FirstOrDefault on a missing title gives a null Key, which leaves only the bare store
             // prefix as the URL.
-            var wwWithoutOpenerStartInfo = new ProcessStartInfo(_preWeb + _vm.FullDict.FirstOrDefault(x => x.Value == "[REVIT] Export/ Import Excel").Key);
-            Process.Start(wwWithoutOpenerStartInfo);
+            var storeStartInfo = new ProcessStartInfo(_preWeb + _vm.FullDict.FirstOrDefault(x => x.Value == "[REVIT] Export/ Import Excel").Key);
+            Process.Start(storeStartInfo);
         }
 
         private void MergeImage_Btn(object sender, RoutedEventArgs e)
         {
-            var wwWithoutOpenerStartInfo = new ProcessStartInfo(_preWeb + _vm.FullDict.FirstOrDefault(x => x.Value == "[REVIT] Export sheets to DWG").Key);
-            Process.Start(wwWithoutOpenerStartInfo);
+            var storeStartInfo = new ProcessStartInfo(_preWeb + _vm.FullDict.FirstOrDefault(x => x.Value == "[REVIT] Export sheets to DWG").Key);
+            Process.Start(storeStartInfo);
         }
 
         private void FmlImage_Btn(object sender, RoutedEventArgs e)
         {
-            var wwWithoutOpenerStartInfo = new ProcessStartInfo(_preWeb + _vm.FullDict.FirstOrDefault(x => x.Value == "[REVIT] Family Manager").Key);
-            Process.Start(wwWithoutOpenerStartInfo);
+            var storeStartInfo = new ProcessStartInfo(_preWeb + _vm.FullDict.FirstOrDefault(x => x.Value == "[REVIT] Family Manager").Key);
+            Process.Start(storeStartInfo);
         }
 
         private void DimImage_Btn(object sender, RoutedEventArgs e)
         {
-            var wwWithoutOpenerStartInfo = new ProcessStartInfo(_preWeb + _vm.FullDict.FirstOrDefault(x => x.Value == "[REVIT] AutoDim-MEP").Key);
-            Process.Start(wwWithoutOpenerStartInfo);
+            var storeStartInfo = new ProcessStartInfo(_preWeb + _vm.FullDict.FirstOrDefault(x => x.Value == "[REVIT] AutoDim-MEP").Key);
+            Process.Start(storeStartInfo);
         }
 
         private void SaveImage_Btn(object sender, RoutedEventArgs e)
         {
-            var wwWithoutOpenerStartInfo = new ProcessStartInfo(_preWeb + _vm.FullDict.FirstOrDefault(x => x.Value == "[REVIT] AutoSaveCC").Key);
-            Process.Start(wwWithoutOpenerStartInfo);
+            var storeStartInfo = new ProcessStartInfo(_preWeb + _vm.FullDict.FirstOrDefault(x => x.Value == "[REVIT] AutoSaveCC").Key);
+            Process.Start(storeStartInfo);
         }
 
         private void RenewBtn(object sender, RoutedEventArgs e)
