@@ -671,9 +671,6 @@ namespace QuateVik
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
             var uiapp = commandData.Application;
-            var uidoc = uiapp.ActiveUIDocument;
-            var app = uiapp.Application;
-            var doc = uidoc.Document;
             var parentPointer = uiapp.MainWindowHandle ;
             var wd = new AboutWPFWindow(uiapp ,new AboutVm());
             // Sets the Revit main window as the owner so the dialog stays on top of Revit and is

@@ -35,11 +35,9 @@ namespace AboutMe.Lib
                 TextRunning = { Text = _stt }
             };
 
-            IntPtr windowHandle;
-            windowHandle = UiDoc.Application.MainWindowHandle;
             WindowInteropHelper helper = new WindowInteropHelper(wd)
             {
-                Owner = windowHandle
+                Owner = UiDoc.Application.MainWindowHandle
             };
             wd.Show();
             Dispatcher.Run();
